@@ -285,7 +285,9 @@ public class ScoreScript : MonoBehaviour
 
     public int GetScore()
     {
-        return 99999999;
+        pfScore = PlayerPrefs.GetInt("score");
+        ChangeMainRanksObjectPanel(pfScore);
+        return pfScore;
     }
 
     private void ChangeText(Text txt, string text)
