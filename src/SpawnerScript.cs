@@ -68,8 +68,8 @@ public class SpawnerScript : MonoBehaviour
         }
         // Stops earlier coroutines and removes leftover enemies before a new round.
         StopSpawn();
-        iSSCoroutine = StartCoroutine( IncrementBaseEnemySizePerWave());
         canSpawn = true;
+        iSSCoroutine = StartCoroutine( IncrementBaseEnemySizePerWave());
         // Spawn starts before baseEnemySizePerWave is set below; it is read only inside the loop
         // once the coroutine runs.
         spawnCoroutine = StartCoroutine(Spawn());
@@ -126,8 +126,8 @@ public class SpawnerScript : MonoBehaviour
 
     private IEnumerator Spawn()
     {
-        // The loop checks canSpawn each step, and a new Spawn coroutine starts after each wave, so
-        // StopCoroutine on the first handle may not stop later waves; canSpawn stops them.
+        // The loop checks canSpawn each step, and each new wave's coroutine takes the handle, so
+        // StopSpawn stops the wave that is running.
         if (canSpawn && !TargetHealthScript.instance.isDead)
         {
             for (int i = 0; i < baseEnemySizePerWave; i++)
@@ -149,7 +149,7 @@ public class SpawnerScript : MonoBehaviour
             }
             yield return new WaitForSeconds(4);
             // Each wave is 0.25 s apart per enemy, with 4 s between waves.
-            StartCoroutine(Spawn());
+            spawnCoroutine = StartCoroutine(Spawn());
         }
     }
 

@@ -463,10 +463,9 @@ namespace UnityEngine
         {
             if (!obj) return;
             obj.destroyed = true;
-            Component component = obj as Component;
-            if (component)
+            if (obj is Component)
             {
-                component.gameObject.components.Remove(component);
+                ((Component)obj).gameObject.components.Remove((Component)obj);
                 return;
             }
             GameObject go = (GameObject)obj;
