@@ -116,7 +116,7 @@ public class SpawnerScript : MonoBehaviour
                 {
                     if (enemyList[x])
                     {
-                        enemyList[x].Die();
+                        enemyList[x].Die(false);
                     }
                 }
             }

@@ -174,11 +174,6 @@ namespace UnityEngine
             return default(T);
         }
 
-        public static GameObject Find(string name)
-        {
-            return Engine.objects.Find(g => g.name == name && g.activeInHierarchy);
-        }
-
         public static GameObject FindGameObjectWithTag(string tag)
         {
             return Engine.objects.Find(g => g.tag == tag && g.activeInHierarchy);

@@ -23,9 +23,7 @@ namespace UnityEngine
     public class Animation : Behaviour
     {
         public AnimationClip clip;
-        float end = -1;
-        public bool isPlaying => Time.time < end;
-        public void Play() => end = clip ? Time.time + clip.length : -1;
+        public void Play() { }
     }
 
     public class AudioClip : Object { public float length; }
@@ -56,9 +54,6 @@ namespace UnityEngine
         Vector2[] uvs = new Vector2[0];
         int[] tris = new int[0];
         public Vector3[] vertices { get => (Vector3[])verts.Clone(); set => verts = (Vector3[])value.Clone(); }
-        public Vector3[] normals => (Vector3[])norms.Clone();
-        public Vector2[] uv => (Vector2[])uvs.Clone();
-        public int[] triangles => (int[])tris.Clone();
         public void SetVertices(List<Vector3> v) => verts = v.ToArray();
         public void SetNormals(List<Vector3> n) => norms = n.ToArray();
         public void SetUVs(int channel, List<Vector2> u) => uvs = u.ToArray();
