@@ -298,7 +298,11 @@ namespace UnityEngine
 
         public static void Reset()
         {
-            foreach (GameObject g in objects) g.destroyed = true;
+            foreach (GameObject g in objects)
+            {
+                g.destroyed = true;
+                g.components.ForEach(c => c.destroyed = true);
+            }
             objects.Clear();
             coroutines.Clear();
             doomed.Clear();
