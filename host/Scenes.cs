@@ -235,7 +235,7 @@ public static class Scenes
         Text(pause, "Continue", "continue");
         Text(pause, "Restart", "restart");
         Text(pause, "Menu", "menu");
-        GameObject over = score.gameOverPanel = Make("Game Over", canvas);
+        GameObject over = score.gameOverPanel = Make("Game Over", hud);
         score.levelScoreText = Text(over, "Score", "");
         score.nextRankText = Text(over, "Next Rank", "");
         score.RestartButtonObject = Text(over, "Restart", "restart").gameObject;

@@ -162,9 +162,9 @@ public class JobsTests : Game
         Assert.True(Until(() => Castle.isDead, 30));
         Run("wait 1");
         s = Show();
-        Assert.Contains("Canvas/Game Over/Score: " + score + " points", s);
-        Assert.Contains("Canvas/Game Over/Next Rank: " + (500 - score) + " points to next rank", s);
-        Assert.Contains("Canvas/Game Over/Rank/0: Peasant", s);
+        Assert.Contains("Canvas/HUD/Game Over/Score: " + score + " points", s);
+        Assert.Contains("Canvas/HUD/Game Over/Next Rank: " + (500 - score) + " points to next rank", s);
+        Assert.Contains("Canvas/HUD/Game Over/Rank/0: Peasant", s);
         Base();
         Run("click Canvas/Main Menu/Castle OpenCastlePanel");
         Assert.Contains("Canvas/Castle Shop/High Score: " + score + " points", Show());
@@ -183,7 +183,7 @@ public class JobsTests : Game
         Assert.Equal(2.7f, Num(Show(), "Canvas/Castle Slider(Clone)"), 3);
         Assert.True(Until(() => Castle.isDead, 20));
         Assert.Equal(0, body.localScale.x);
-        Assert.Contains("Canvas/Game Over/Score", Show());
+        Assert.Contains("Canvas/HUD/Game Over/Score", Show());
     }
 
     [Fact] // Job 10: pickups fly in; the pointer sends one home: a modifier sets the arrow type, a donor adds armour at full health; stray donors die in the killer zone
