@@ -316,11 +316,6 @@ namespace UnityEngine
             later.Add(action);
         }
 
-        public static void Run(float seconds)
-        {
-            for (int i = 0; i < Math.Round(seconds / 0.02f); i++) Frame();
-        }
-
         public static void Frame()
         {
             frameCount++;

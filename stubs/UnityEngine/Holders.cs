@@ -15,7 +15,6 @@ namespace UnityEngine
         public void SetLayerWeight(int layer, float weight) => weights[layer] = weight;
         public bool GetBool(string name) => bools.TryGetValue(name, out bool v) && v;
         public int GetInteger(string name) => ints.TryGetValue(name, out int v) ? v : 0;
-        public float GetLayerWeight(int layer) => weights.TryGetValue(layer, out float v) ? v : 0;
     }
 
     public class AnimationClip : Object { public float length; }
