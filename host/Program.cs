@@ -177,13 +177,19 @@ public static class Program
 }
 
 // Sends what one of the game's clips would call at its end: METHOD on TARGET, LENGTH seconds after the
-// Animator's FLAG turns on (the countdown), or, without a flag, after the object is put on a canvas (the score popup).
+// Animator's FLAG turns on (the countdown, counted from zero each time its object is turned back on), or,
+// without a flag, after the object is put on a canvas (the score popup).
 public class ClipEvents : MonoBehaviour
 {
     public MonoBehaviour target;
     public string method, flag;
     public float length;
     float time;
+
+    void OnEnable()
+    {
+        time = 0;
+    }
 
     void Update()
     {

@@ -175,12 +175,6 @@ public static class Scenes
             Box(Make("Health Killer", null, 80 * i - 40, 2, 8).With<HealthKillerScript>(), 2, 10, 40, true);
         }
 
-        GameObject starter = Make("Starter").With<Animator>();
-        ClipEvents count = starter.AddComponent<ClipEvents>();
-        count.target = starter.AddComponent<StarterScript>();
-        count.flag = "start";
-        count.method = "LaunchSpawner";
-        count.length = 3;
         MouseKillerScript mouse = Make("Mouse Killer").AddComponent<MouseKillerScript>();
         mouse.arrows = arrow;
         mouse.chickens = chicken;
@@ -213,6 +207,12 @@ public static class Scenes
         Text(menu, "Link", "website").gameObject.AddComponent<LinkScript>().url = "https://example.com";
 
         GameObject hud = mmc.castleCanvasObject = Make("HUD", canvas), gauge = Make("Soldiers", hud);
+        GameObject starter = Make("Starter", hud).With<Animator>();
+        ClipEvents count = starter.AddComponent<ClipEvents>();
+        count.target = starter.AddComponent<StarterScript>();
+        count.flag = "start";
+        count.method = "LaunchSpawner";
+        count.length = 3;
         score.scoreTxt = Text(hud, "Score", "0");
         score.multipleTxt = Text(hud, "Multiple", "x1");
         ths.SoldierPanelImage = gauge.AddComponent<Image>();

@@ -545,7 +545,7 @@ public class EnemyMovementScript : MonoBehaviour
             PlayAnimator("move", false);
 
             // destroy this agent if minions only
-            if (target == castleTarget)
+            if (!isSoldier && target == castleTarget)
             {
                 Destroy(agent);
             }

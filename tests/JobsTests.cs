@@ -53,8 +53,12 @@ public class JobsTests : Game
         Assert.DoesNotContain("Canvas/HUD", Show());
         Run("wait 0.6");
         Assert.Contains("Canvas/HUD/Score", Show());
+        // Left in its countdown, the round's countdown runs its full 3 s on replay and stops in the menu.
+        Run("wait 2.8");
+        Assert.Empty(Roots("Enemy(Clone)"));
         Run("click Canvas/Pause Button Pause", "click Canvas/Pause Panel/Menu BackToMainMenu", "wait 2");
         Assert.Contains("Canvas/Main Menu/Play", Show());
+        Assert.Empty(Roots("Enemy(Clone)"));
         Assert.True((Camera.main.transform.position - new Vector3(0, 12, -25)).sqrMagnitude < 0.01f);
         Run("click Canvas/Main Menu/Quit Quit", "wait 0.4");
         Assert.False(Program.Quit);
@@ -240,11 +244,11 @@ public class JobsTests : Game
         Assert.True(Num(Show(), "Canvas/HUD/Score") > 0);
     }
 
-    [Fact] // Job 12: SpawnSoldier puts a soldier at a lane spot; it steps out, holds, fights enemies; the menu clears soldiers
+    [Fact] // Job 12: SpawnSoldier puts a soldier at a lane spot; it steps out, holds, chases and fights enemies; the menu clears soldiers
     public void Soldiers_SpawnStepOutFightAndClear()
     {
-        Play();
-        Run("wait 1");
+        Base();
+        Run("click Canvas/Main Menu/Play Play", "wait 1");
         CastleSoldierScript.instance.SpawnSoldier(5, 3, 1);
         GameObject soldier = Roots("Soldier(Clone)").Single();
         EnemyHealthScript health = soldier.GetComponent<EnemyHealthScript>();
@@ -253,8 +257,11 @@ public class JobsTests : Game
         Assert.Equal(5, health.hp);
         Assert.Equal(1, health.armor);
         Assert.Equal(3, soldier.GetComponent<EnemyMovementScript>().damage);
+        Vector3 held = soldier.transform.position + new Vector3(0, 0, 3);
         Run("wait 0.5");
         Assert.InRange(soldier.transform.position.z, 5, 7);
+        Run("wait 0.6");
+        Assert.True(Until(() => soldier && (soldier.transform.position - held).sqrMagnitude > 1, 10));
         Assert.True(Until(() => Enemies().Any(e => e.isDead), 10));
         CastleSoldierScript.instance.SpawnSoldier(5, 3, 1);
         Run("click Canvas/Pause Button Pause", "click Canvas/Pause Panel/Menu BackToMainMenu", "wait 0.1");
