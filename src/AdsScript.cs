@@ -73,7 +73,8 @@ public class AdsScript : MonoBehaviour
     }
 
     /// <summary>
-    /// Called only from Start. Each call would add the handlers again to the shared SDK instance.
+    /// Called from Start, after a video closes and when none is loaded to show. The handlers are
+    /// taken off before they are added, so the shared SDK instance holds each one once.
     /// </summary>
     private void RequestRewardedVideo()
     {
@@ -88,18 +89,25 @@ public class AdsScript : MonoBehaviour
         rewardBasedVideo = RewardBasedVideoAd.Instance;
 
         // Called when an ad request has successfully loaded.
+        rewardBasedVideo.OnAdLoaded -= HandleRewardBasedVideoLoaded;
         rewardBasedVideo.OnAdLoaded += HandleRewardBasedVideoLoaded;
         // Called when an ad request failed to load.
+        rewardBasedVideo.OnAdFailedToLoad -= HandleRewardBasedVideoFailedToLoad;
         rewardBasedVideo.OnAdFailedToLoad += HandleRewardBasedVideoFailedToLoad;
         // Called when an ad is shown.
+        rewardBasedVideo.OnAdOpening -= HandleRewardBasedVideoOpened;
         rewardBasedVideo.OnAdOpening += HandleRewardBasedVideoOpened;
         // Called when the ad starts to play.
+        rewardBasedVideo.OnAdStarted -= HandleRewardBasedVideoStarted;
         rewardBasedVideo.OnAdStarted += HandleRewardBasedVideoStarted;
         // Called when the user should be rewarded for watching a video.
+        rewardBasedVideo.OnAdRewarded -= HandleRewardBasedVideoRewarded;
         rewardBasedVideo.OnAdRewarded += HandleRewardBasedVideoRewarded;
         // Called when the ad is closed.
+        rewardBasedVideo.OnAdClosed -= HandleRewardBasedVideoClosed;
         rewardBasedVideo.OnAdClosed += HandleRewardBasedVideoClosed;
         // Called when the ad click caused the user to leave the application.
+        rewardBasedVideo.OnAdLeavingApplication -= HandleRewardBasedVideoLeftApplication;
         rewardBasedVideo.OnAdLeavingApplication += HandleRewardBasedVideoLeftApplication;
 
         AdRequest request = new AdRequest.Builder().Build();
@@ -146,7 +154,7 @@ public class AdsScript : MonoBehaviour
     }
 
     /// <summary>
-    /// Does nothing when no rewarded video has loaded, and requests none here.
+    /// Without a loaded rewarded video, requests one for the next call.
     /// </summary>
     public void ShowAdsVideo()
     {
@@ -155,6 +163,10 @@ public class AdsScript : MonoBehaviour
             // Hidden again when the video opens, starts or fails to load.
             ChangeloadingStatus(true);
             rewardBasedVideo.Show();
+        }
+        else
+        {
+            RequestRewardedVideo();
         }
     }
 
@@ -244,6 +256,8 @@ public class AdsScript : MonoBehaviour
         {
             LogTextScript.instance.ChangeText("HandleRewardBasedVideoClosed event received");
         }
+        // Loads the next rewarded video so one is ready for the following ShowAdsVideo.
+        RequestRewardedVideo();
     }
 
     public void HandleRewardBasedVideoRewarded(object sender, Reward args)

@@ -15,7 +15,14 @@ public class ArrowSoundScript : MonoBehaviour {
 
     private void Awake()
     {
-        // Every new copy overwrites instance, even one removed below for lacking an AudioSource.
+        // A copy from a scene loaded again removes itself and leaves the first one playing.
+        if (instance != null)
+        {
+            Remove();
+            return;
+        }
+
+        // The first copy takes instance, even one removed below for lacking an AudioSource.
         instance = this;
 
         DontDestroyOnLoad(gameObject);

@@ -18,6 +18,13 @@ public class ChickenSoundScript : MonoBehaviour {
 
     private void Awake()
     {
+        // A copy from a scene loaded again removes itself and leaves the first one playing.
+        if (instance != null)
+        {
+            Remove();
+            return;
+        }
+
         instance = this;
 
         DontDestroyOnLoad(gameObject);

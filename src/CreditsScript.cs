@@ -59,9 +59,8 @@ public class CreditsScript : MonoBehaviour
     {
         if(playCredits)
         {
-            // Moves a fraction of a 10-unit step each frame, using the fixed step rather than
-            // frame time, so scroll speed follows frame rate.
-            creditsObject.transform.position = Vector3.Lerp(creditsObject.transform.position, new Vector3(creditsObject.transform.position.x, creditsObject.transform.position.y+10, creditsObject.transform.position.z), 7 * Time.fixedDeltaTime);
+            // Moves a fraction of a 10-unit step each frame, scaled by frame time.
+            creditsObject.transform.position = Vector3.Lerp(creditsObject.transform.position, new Vector3(creditsObject.transform.position.x, creditsObject.transform.position.y+10, creditsObject.transform.position.z), 7 * Time.deltaTime);
         }
         // Keeps the trigger box half a screen plus 50 units up, rechecked only when the screen
         // height changes.

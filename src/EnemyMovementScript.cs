@@ -376,11 +376,12 @@ public class EnemyMovementScript : MonoBehaviour
 
     void HurtEnemy()
     {
-        if (target.GetComponent<TargetHealthScript>())
+        // No damage once this unit died or its target is gone during the damage delay.
+        if (!isDead && target && target.GetComponent<TargetHealthScript>())
         {
             target.GetComponent<TargetHealthScript>().RemoveHp(damage);
         }
-        else if (target.GetComponentInParent<EnemyHealthScript>()) {
+        else if (!isDead && target && target.GetComponentInParent<EnemyHealthScript>()) {
             target.GetComponentInParent<EnemyHealthScript>().RemoveHp(false, damage);
         }
 
@@ -655,7 +656,7 @@ public class EnemyMovementScript : MonoBehaviour
 
         // if theres target, retain its movement
 
-        if (target)
+        if (target && agent)
         {
             agent.SetDestination(target.position);
         }

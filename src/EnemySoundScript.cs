@@ -15,6 +15,13 @@ public class EnemySoundScript : MonoBehaviour {
 
     private void Awake()
     {
+        // A copy from a scene loaded again removes itself and leaves the first one playing.
+        if (instance != null)
+        {
+            Remove();
+            return;
+        }
+
         instance = this;
 
         DontDestroyOnLoad(gameObject);

@@ -32,8 +32,8 @@ public class GyroRotateScript : MonoBehaviour
         // Z is negated so that the roll direction matches the object.
         z = -Input.gyro.rotationRateUnbiased.z;
 
-        // Rotation rates are applied as degrees each frame, so turning speed depends on frame
-        // rate.
-        transform.Rotate(x, y, z);
+        // Rotation rates are radians a second, turned into degrees over this frame's time.
+        float step = Mathf.Rad2Deg * Time.deltaTime;
+        transform.Rotate(x * step, y * step, z * step);
     }
 }

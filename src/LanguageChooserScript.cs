@@ -9,7 +9,7 @@ public class LanguageChooserScript : MonoBehaviour
 
     void Awake()
     {
-        // Without a LoadingScript the intro is skipped, but ChangeLang would still call it.
+        // Without a LoadingScript the intro is skipped, and ChangeLang loads the next scene without it.
         if (LoadingScript.instance)
         {
             StartCoroutine(StartLanguageSelector());
@@ -37,12 +37,18 @@ public class LanguageChooserScript : MonoBehaviour
 
     IEnumerator OpenNextScene()
     {
-        LoadingScript.instance.ShowLoading();
+        if (LoadingScript.instance)
+        {
+            LoadingScript.instance.ShowLoading();
+        }
 
         yield return new WaitForSeconds(2);
 
         // retain it to make sure, because we dont want to remove it yet later on
-        LoadingScript.instance.ShowLoading();
+        if (LoadingScript.instance)
+        {
+            LoadingScript.instance.ShowLoading();
+        }
 
         // Loads the next scene in build order after 2 s of loading screen.
         SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex + 1);

@@ -2,8 +2,8 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// Persistent music player with fades. It has no static instance, so a copy in each loaded scene
-/// also survives.
+/// Persistent music player with fades. The first one keeps playing; a copy in a scene loaded again
+/// removes itself.
 /// </summary>
 public class SoundtrackScript : MonoBehaviour {
 
@@ -15,8 +15,18 @@ public class SoundtrackScript : MonoBehaviour {
     private int currentTrack;
     private bool decreaseVolume;
 
+    private static SoundtrackScript instance;
+
     private void Awake()
     {
+        if (instance != null)
+        {
+            Remove();
+            return;
+        }
+
+        instance = this;
+
         DontDestroyOnLoad(gameObject);
 
         if (!GetComponent<AudioSource>() || audioClip.Length <= 0)
@@ -30,6 +40,7 @@ public class SoundtrackScript : MonoBehaviour {
                 if (!audioClip[i])
                 {
                     Remove();
+                    return;
                 }
             }
 

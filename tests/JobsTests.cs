@@ -31,6 +31,9 @@ public class JobsTests : Game
         Assert.Contains("Loading/Panel", Show());
         Assert.Contains("scene: Base", Run("wait 0.2"));
         Assert.Contains("Canvas/Main Menu/Play: Milalao", Show());
+        LoadingScript.instance = null; // a program started at the Language Selector has made no loading screen
+        Start("--scene", "Language Selector");
+        Assert.Contains("scene: Base", Run("click Language/EN ChangeLang EN", "wait 2.1"));
     }
 
     [Fact] // Job 3: menu buttons switch panels and time scale; the camera glides to each view's point
@@ -328,7 +331,6 @@ public class JobsTests : Game
     [Fact] // Job 15: Restart/BackToMainMenu show an interstitial that pauses the game; a rewarded video unlocks castle 1; CloseAds with an error shows the error panel 3 s
     public void Ads_InterstitialPausesRewardUnlocksErrorPanel()
     {
-        RewardBasedVideoAd.Instance.FillForTest();
         Start("--online");
         Run("wait 6.5", "click Language/FR ChangeLang FR", "wait 2.2");
         Run("click Canvas/Main Menu/Play Play", "wait 1", "click Canvas/Pause Button Pause", "click Canvas/Pause Panel/Menu BackToMainMenu");
@@ -339,8 +341,14 @@ public class JobsTests : Game
         Assert.Equal(1, Time.timeScale);
         Run("click Canvas/Main Menu/Castle OpenCastlePanel", "click Castle ChangeCastle true");
         Assert.Contains("Canvas/Castle Shop/Use/Text: debloquer", Show());
+        RewardBasedVideoAd.Instance.FillForTest();
         Run("click Castle UseCastle", "wait 0.2");
+        Assert.Equal(0, PlayerPrefs.GetInt("lockedCastle"));
+        Run("click Castle UseCastle");
+        RewardBasedVideoAd.Instance.FillForTest();
+        Run("wait 0.2");
         Assert.Equal(1, PlayerPrefs.GetInt("lockedCastle"));
+        Assert.True(RewardBasedVideoAd.Instance.IsLoaded());
         Assert.Contains("Canvas/Castle Shop/Use/Text: use", Show());
         Run("click Castle UseCastle");
         Assert.Equal(1, PlayerPrefs.GetInt("CastleModelIndex"));
@@ -382,6 +390,9 @@ public class JobsTests : Game
         string track = first.Contains("track 1") ? "track 1" : "track 2";
         s = Run("wait 60");
         Assert.Contains("sound: " + (track == "track 1" ? "track 2" : "track 1") + " at 0\n", s);
+        UnityEngine.SceneManagement.SceneManager.LoadScene("Entrance RBO");
+        Run("wait 0.1");
+        Assert.Single(Roots("Soundtrack"));
     }
 
     [Fact] // Job 17: level scene shows its name 1 s in for 2 s; Pause and Continue; a GameController without its parts loads Base
@@ -426,7 +437,7 @@ public class JobsTests : Game
         Base("--handheld");
         Assert.Contains("Canvas/Gyro: True", Show());
         Run("gyro 0 1 0", "wait 1");
-        Assert.Equal(50, Roots("Tilt")[0].transform.eulerAngles.y, 1);
+        Assert.Equal(Mathf.Rad2Deg, Roots("Tilt")[0].transform.eulerAngles.y, 1);
     }
 
     [Fact] // Job 20: on a handheld ShowKeyboard opens the touch keyboard and the typed text lands in the field

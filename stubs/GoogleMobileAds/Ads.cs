@@ -69,7 +69,8 @@ namespace GoogleMobileAds.Api
         }
     }
 
-    // Never fills: each load fails, unless a test called FillForTest before it.
+    // Never fills: each load fails, unless a test called FillForTest before it; a failed load
+    // leaves a loaded video loaded.
     public class RewardBasedVideoAd
     {
         public static RewardBasedVideoAd Instance { get; } = new RewardBasedVideoAd();
@@ -87,7 +88,7 @@ namespace GoogleMobileAds.Api
             fill = false;
             Frames.Later(() =>
             {
-                loaded = fills;
+                loaded |= fills;
                 if (fills) OnAdLoaded?.Invoke(this, EventArgs.Empty);
                 else OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs { Message = "No fill" });
             });
