@@ -563,7 +563,7 @@ public class EnemyMovementScript : MonoBehaviour
     {
         if (target)
         {
-            Vector3 direction = (new Vector3(target.position.x, target.position.y, target.position.z) - transform.position).normalized;
+            Vector3 direction = (target.position - transform.position).normalized;
             Quaternion lookRotation = Quaternion.LookRotation(direction);
 
             transform.rotation = lookRotation;

@@ -83,8 +83,7 @@ public class HealthSpawnerScript : MonoBehaviour {
 
         index = Random.Range(0, spawners.Count);
 
-        GameObject go =  Instantiate(obj, spawners[index].position, spawners[index].rotation) as GameObject;
-        healthBonusList.Add(go);
+        healthBonusList.Add(Instantiate(obj, spawners[index].position, spawners[index].rotation));
     }
 
     private void InithealthBonus()

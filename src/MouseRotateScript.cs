@@ -27,7 +27,7 @@ public class MouseRotateScript : MonoBehaviour {
         {
             // Tilt angles come from the hit point's coordinates in degrees; the blend factor 10 ×
             // deltaTime caps at one.
-            transform.rotation = Quaternion.Lerp(transform.rotation, Quaternion.Euler(new Vector3(-floorHit.point.x, floorHit.point.y, floorHit.point.x + floorHit.point.y)), 1 * 10 * Time.deltaTime);
+            transform.rotation = Quaternion.Lerp(transform.rotation, Quaternion.Euler(new Vector3(-floorHit.point.x, floorHit.point.y, floorHit.point.x + floorHit.point.y)), 10 * Time.deltaTime);
         }
     }
 }

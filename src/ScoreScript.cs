@@ -69,7 +69,7 @@ public class ScoreScript : MonoBehaviour
     {
         if (scoreTxt.color != Color.white)
         {
-            scoreTxt.color = Color.Lerp(scoreTxt.color, Color.white, 1 * Time.deltaTime);
+            scoreTxt.color = Color.Lerp(scoreTxt.color, Color.white, Time.deltaTime);
         }
         if (scoreFontSize > 22)
         {

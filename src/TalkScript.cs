@@ -285,7 +285,7 @@ public class TalkScript : MonoBehaviour
     private void FixedUpdate()
     {
         // Cam and target must have been found in Awake, otherwise this throws every physics step.
-        transform.position = RectTransformUtility.WorldToScreenPoint(cam, new Vector3(target.transform.position.x, target.transform.position.y, target.transform.position.z));
+        transform.position = RectTransformUtility.WorldToScreenPoint(cam, target.position);
         // Shifts the bubble half its size right and up, plus 25 units, so its corner sits next to
         // the target's screen point.
         transform.position = new Vector3(transform.position.x + width / 2 + 25, transform.position.y + height / 2, transform.position.z);

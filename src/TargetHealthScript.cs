@@ -649,7 +649,7 @@ public class TargetHealthScript : MonoBehaviour
     public void ChangeStatPanel()
     {
         UpdateText();
-        ChangeStatus(attributePointPanelObject, GetAttributePoint() > 0 ? true : false);
+        ChangeStatus(attributePointPanelObject, GetAttributePoint() > 0);
     }
 
     public void AddDamage()
@@ -726,7 +726,7 @@ public class TargetHealthScript : MonoBehaviour
 
         ChangeText(levelText, GetLevel().ToString());
 
-        string str = string.Empty; ;
+        string str = string.Empty;
         int attributePoint = GetAttributePoint();
         // Up to 10 points are shown as a row of pluses, and more than 10 as a number.
         if (attributePoint > 10)
@@ -777,8 +777,7 @@ public class TargetHealthScript : MonoBehaviour
     private void ChangeStatus(Image obj, bool active = false)
     {
         if (!obj) return;
-        GameObject tmpObject = obj.gameObject;
-        tmpObject.SetActive(active);
+        obj.gameObject.SetActive(active);
     }
 
     private void ChangeImageStatus(Image obj, bool active = false)
