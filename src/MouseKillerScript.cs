@@ -32,7 +32,7 @@ public class MouseKillerScript : MonoBehaviour
     float spawnTimeInterval;
     float nextSpawnTime;
 
-    Vector3 normalScale = new Vector3(1f, 1f, 1f);
+    Vector3 normalScale = Vector3.one;
     Vector3 boldScale = new Vector3(2f, 2f, 2f);
 
     public ArrowType arrowType;
@@ -184,7 +184,7 @@ public class MouseKillerScript : MonoBehaviour
                     for (int i = 0; i < count; i++)
                     {
                         // THS comes from Start; if it was not found this throws.
-                        GameObject arrow = Instantiate(arrows, THS.transform.position, Quaternion.Euler(0, 0, 0));
+                        GameObject arrow = Instantiate(arrows, THS.transform.position, Quaternion.identity);
                         arrow.transform.localScale = arrowType == ArrowType.bold ? boldScale : normalScale;
                         // Bold arrows get the value 7 instead of 4, and the last argument is false
                         // only for bold.
@@ -219,7 +219,7 @@ public class MouseKillerScript : MonoBehaviour
             {
                 if (castleHit.transform.gameObject && castleHit.transform.gameObject.GetComponent<TargetHealthScript>() && chickens && chickens.GetComponent<ChickenScript>() && TargetHealthScript.instance.CanSpawnChicken())
                 {
-                    GameObject chicken = Instantiate(chickens, THS.transform.position, Quaternion.Euler(0, 0, 0));
+                    GameObject chicken = Instantiate(chickens, THS.transform.position, Quaternion.identity);
                     chicken.GetComponent<ChickenScript>().ChangePosition(TargetHealthScript.instance.GetChickenDirections());
                 }
             }

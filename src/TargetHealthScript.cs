@@ -893,9 +893,8 @@ public class TargetHealthScript : MonoBehaviour
 
     public bool CanSpawnChicken()
     {
-        // The live-soldier limit here is the literal 10, separate from maxChickens. The 0.5 s
-        // cooldown from EnableSpawnSoldier blocks back-to-back spawns.
-        if (autorizedSoldiers > 0 && soldiers < 10 && CastleSoldierScript.instance && !cantSpawnSoldier && SpawnerScript.instance && SpawnerScript.instance.canSpawn)
+        // The 0.5 s cooldown from EnableSpawnSoldier blocks back-to-back spawns.
+        if (autorizedSoldiers > 0 && soldiers < maxChickens && CastleSoldierScript.instance && !cantSpawnSoldier && SpawnerScript.instance && SpawnerScript.instance.canSpawn)
         {
             StartCoroutine(EnableSpawnSoldier());
 
