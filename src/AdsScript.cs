@@ -139,7 +139,7 @@ public class AdsScript : MonoBehaviour
         {
             // The overlay stays up until the replacement interstitial, requested on close, loads
             // or fails.
-            ChangeloadingStatus(true);
+            ChangeLoadingStatus(true);
             interstitial.Show();
         }
 
@@ -161,7 +161,7 @@ public class AdsScript : MonoBehaviour
         if (rewardBasedVideo.IsLoaded())
         {
             // Hidden again when the video opens, starts or fails to load.
-            ChangeloadingStatus(true);
+            ChangeLoadingStatus(true);
             rewardBasedVideo.Show();
         }
         else
@@ -172,12 +172,12 @@ public class AdsScript : MonoBehaviour
 
     public void HandleOnAdLoaded(object sender, EventArgs args)
     {
-        ChangeloadingStatus();
+        ChangeLoadingStatus();
     }
 
     public void HandleOnAdFailedToLoad(object sender, AdFailedToLoadEventArgs args)
     {
-        ChangeloadingStatus();
+        ChangeLoadingStatus();
         // Restores normal time in case a paused interstitial failed.
         Time.timeScale = 1;
         RequestInterstitial();
@@ -223,7 +223,7 @@ public class AdsScript : MonoBehaviour
 
     public void HandleRewardBasedVideoFailedToLoad(object sender, AdFailedToLoadEventArgs args)
     {
-        ChangeloadingStatus();
+        ChangeLoadingStatus();
         if (LogTextScript.instance)
         {
             LogTextScript.instance.ChangeText(
@@ -234,7 +234,7 @@ public class AdsScript : MonoBehaviour
 
     public void HandleRewardBasedVideoOpened(object sender, EventArgs args)
     {
-        ChangeloadingStatus();
+        ChangeLoadingStatus();
         if (LogTextScript.instance)
         {
             LogTextScript.instance.ChangeText("HandleRewardBasedVideoOpened event received");
@@ -243,7 +243,7 @@ public class AdsScript : MonoBehaviour
 
     public void HandleRewardBasedVideoStarted(object sender, EventArgs args)
     {
-        ChangeloadingStatus();
+        ChangeLoadingStatus();
         if (LogTextScript.instance)
         {
             LogTextScript.instance.ChangeText("HandleRewardBasedVideoStarted event received");
@@ -286,7 +286,7 @@ public class AdsScript : MonoBehaviour
     /// show true displays the loading overlay, false hides it. It never does either in the two
     /// named scenes.
     /// </summary>
-    private void ChangeloadingStatus(bool show = false)
+    private void ChangeLoadingStatus(bool show = false)
     {
         if (LoadingScript.instance)
         {

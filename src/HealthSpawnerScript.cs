@@ -43,7 +43,7 @@ public class HealthSpawnerScript : MonoBehaviour {
     public void PlayHSS()
     {
         // Must run before Spawn starts, because InstantiateCharge adds to this list.
-        InithealthBonus();
+        InitHealthBonus();
         StopHSS();
         spawnCoroutine = StartCoroutine(Spawn());
     }
@@ -86,7 +86,7 @@ public class HealthSpawnerScript : MonoBehaviour {
         healthBonusList.Add(Instantiate(obj, spawners[index].position, spawners[index].rotation));
     }
 
-    private void InithealthBonus()
+    private void InitHealthBonus()
     {
         DeleteAllHealthBonus();
 

@@ -15,7 +15,7 @@ public class SpawnerScript : MonoBehaviour
 
     private Coroutine spawnCoroutine;
     private Coroutine dSSCoroutine;
-    private Coroutine iSSCoroutine;
+    private Coroutine incrementSizeCoroutine;
 
     public GameObject baseEnemy;
     private int randSpawnerNumber;
@@ -69,7 +69,7 @@ public class SpawnerScript : MonoBehaviour
         // Stops earlier coroutines and removes leftover enemies before a new round.
         StopSpawn();
         canSpawn = true;
-        iSSCoroutine = StartCoroutine( IncrementBaseEnemySizePerWave());
+        incrementSizeCoroutine = StartCoroutine( IncrementBaseEnemySizePerWave());
         // Spawn starts before baseEnemySizePerWave is set below; it is read only inside the loop
         // once the coroutine runs.
         spawnCoroutine = StartCoroutine(Spawn());
@@ -98,9 +98,9 @@ public class SpawnerScript : MonoBehaviour
         {
             StopCoroutine(spawnCoroutine);
         }
-        if (iSSCoroutine != null)
+        if (incrementSizeCoroutine != null)
         {
-            StopCoroutine(iSSCoroutine);
+            StopCoroutine(incrementSizeCoroutine);
         }
         DeleteAllEnemies();
     }
