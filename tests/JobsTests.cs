@@ -3,14 +3,14 @@ using GoogleMobileAds.Api;
 using UnityEngine;
 using Xunit;
 
-// One test a job of JOBS.md, driven as a player does through the host.
+// One test a job, driven as a player does through the host.
 public class JobsTests : Game
 {
     static int Worth(GameObject enemy) => enemy.GetComponentInChildren<EnemySpeedScript>().health;
 
     static EnemyHealthScript[] Enemies() => Roots("Enemy(Clone)").Select(e => e.GetComponent<EnemyHealthScript>()).ToArray();
 
-    [Fact] // Job 1: splash hides loading, shows it 4 s later, loads the next scene 2 s after that
+    [Fact] // splash hides loading, shows it 4 s later, loads the next scene 2 s after that
     public void Splash_LoadsLanguageSelectorAfterSixSeconds()
     {
         Start();
@@ -22,7 +22,7 @@ public class JobsTests : Game
         Assert.Contains("scene: Language Selector", Run("wait 0.2"));
     }
 
-    [Fact] // Job 2: a language choice shows loading and loads Base 2 s later in that language
+    [Fact] // a language choice shows loading and loads Base 2 s later in that language
     public void Language_ChoiceLoadsBaseInThatLanguage()
     {
         Start();
@@ -36,7 +36,7 @@ public class JobsTests : Game
         Assert.Contains("scene: Base", Run("click Language/EN ChangeLang EN", "wait 2.1"));
     }
 
-    [Fact] // Job 3: menu buttons switch panels and time scale; the camera glides to each view's point
+    [Fact] // menu buttons switch panels and time scale; the camera glides to each view's point
     public void Menu_ButtonsSwitchPanelsTimeAndCamera()
     {
         Base();
@@ -69,7 +69,7 @@ public class JobsTests : Game
         Assert.True(Program.Quit);
     }
 
-    [Fact] // Job 4: the credits scroll until End Credits meets the trigger, then the menu is back
+    [Fact] // the credits scroll until End Credits meets the trigger, then the menu is back
     public void Credits_ScrollUntilEndThenMenuBack()
     {
         Base();
@@ -83,7 +83,7 @@ public class JobsTests : Game
         Assert.DoesNotContain("End Credits", s);
     }
 
-    [Fact] // Job 5: Play resets the score, counts down to the spawner, shows castle bar and armour, starts pickups and the talk
+    [Fact] // Play resets the score, counts down to the spawner, shows castle bar and armour, starts pickups and the talk
     public void RoundStart_CountdownBarsPickupsAndTalk()
     {
         Play();
@@ -109,7 +109,7 @@ public class JobsTests : Game
         Assert.Single(Roots("Health Donor(Clone)").Concat(Roots("Arrow Modifier(Clone)")));
     }
 
-    [Fact] // Job 6: waves of 5 (+1 hp and damage), counted by the lanes; a special every deathCount kills, from the sky when fromSky; enemies attack the castle
+    [Fact] // waves of 5 (+1 hp and damage), counted by the lanes; a special every deathCount kills, from the sky when fromSky; enemies attack the castle
     public void Waves_EnemiesComeCountedSpecialsAndAttack()
     {
         Play();
@@ -130,7 +130,7 @@ public class JobsTests : Game
         Assert.True(Until(() => Castle.currentArmor < 2, 15));
     }
 
-    [Fact] // Job 7: the pointer on the floor fires arrows; hits take stat damage; the dead enemy gives a popup, score and experience
+    [Fact] // the pointer on the floor fires arrows; hits take stat damage; the dead enemy gives a popup, score and experience
     public void Shoot_ArrowsKillEnemyForScoreAndExperience()
     {
         Play();
@@ -154,7 +154,7 @@ public class JobsTests : Game
         Assert.DoesNotContain("Score Popup(Clone)", Show());
     }
 
-    [Fact] // Job 8: kills score value × multiplier; the fallen castle's panel counts the score, rank and next rank; the best score outlives the program
+    [Fact] // kills score value × multiplier; the fallen castle's panel counts the score, rank and next rank; the best score outlives the program
     public void Score_KillsCountedSavedAndShownAfterRestart()
     {
         Play();
@@ -177,7 +177,7 @@ public class JobsTests : Game
         Assert.Contains("Canvas/Castle Shop/High Score: " + score + " points", Show());
     }
 
-    [Fact] // Job 9: enemy hits take the castle's armour, then hp; the body shrinks with hp; at 0 the round ends
+    [Fact] // enemy hits take the castle's armour, then hp; the body shrinks with hp; at 0 the round ends
     public void CastleDamage_ArmourThenHpThenGameOver()
     {
         Play();
@@ -193,7 +193,7 @@ public class JobsTests : Game
         Assert.Contains("Canvas/HUD/Game Over/Score", Show());
     }
 
-    [Fact] // Job 10: pickups fly in; the pointer sends one home: a modifier sets the arrow type, a donor adds armour at full health; stray donors die in the killer zone
+    [Fact] // pickups fly in; the pointer sends one home: a modifier sets the arrow type, a donor adds armour at full health; stray donors die in the killer zone
     public void Pickups_PointerSendsThemHome()
     {
         Base();
@@ -224,7 +224,7 @@ public class JobsTests : Game
         Assert.True(Mathf.Abs(x) > 37);
     }
 
-    [Fact] // Job 11: the soldier gauge refills one every 1.5 s; the pointer on the castle launches a chicken that explodes on enemies
+    [Fact] // the soldier gauge refills one every 1.5 s; the pointer on the castle launches a chicken that explodes on enemies
     public void Chickens_GaugeRefillsAndChickenExplodesOnEnemy()
     {
         Play();
@@ -247,7 +247,7 @@ public class JobsTests : Game
         Assert.True(Num(Show(), "Canvas/HUD/Score") > 0);
     }
 
-    [Fact] // Job 12: SpawnSoldier puts a soldier at a lane spot; it steps out, holds, chases and fights enemies; the menu clears soldiers
+    [Fact] // SpawnSoldier puts a soldier at a lane spot; it steps out, holds, chases and fights enemies; the menu clears soldiers
     public void Soldiers_SpawnStepOutFightAndClear()
     {
         Base();
@@ -271,7 +271,7 @@ public class JobsTests : Game
         Assert.Empty(Roots("Soldier(Clone)"));
     }
 
-    [Fact] // Job 13: kills give 20 × hp experience; a level crossed gives a point; a stat button spends it; stats are saved
+    [Fact] // kills give 20 × hp experience; a level crossed gives a point; a stat button spends it; stats are saved
     public void Experience_LevelUpPointSpentAndSaved()
     {
         PlayerPrefs.SetInt("experience", 4900);
@@ -296,7 +296,7 @@ public class JobsTests : Game
         Assert.Equal(4900 + gained, Stats.experience);
     }
 
-    [Fact] // Job 14: the shop shows the best score and each model's price or use button; UseCastle saves an affordable model, shown by arrows and donors
+    [Fact] // the shop shows the best score and each model's price or use button; UseCastle saves an affordable model, shown by arrows and donors
     public void CastleShop_UseAffordableModelShownEverywhere()
     {
         PlayerPrefs.SetInt("score", 600);
@@ -328,7 +328,7 @@ public class JobsTests : Game
         }
     }
 
-    [Fact] // Job 15: Restart/BackToMainMenu show an interstitial that pauses the game; a rewarded video unlocks castle 1; CloseAds with an error shows the error panel 3 s
+    [Fact] // Restart/BackToMainMenu show an interstitial that pauses the game; a rewarded video unlocks castle 1; CloseAds with an error shows the error panel 3 s
     public void Ads_InterstitialPausesRewardUnlocksErrorPanel()
     {
         Start("--online");
@@ -360,7 +360,7 @@ public class JobsTests : Game
         Assert.DoesNotContain("Canvas/Ads Error", Show());
     }
 
-    [Fact] // Job 16: each effect player plays its clips at its own volume; the soundtrack fades in, then changes track through a fade out
+    [Fact] // each effect player plays its clips at its own volume; the soundtrack fades in, then changes track through a fade out
     public void Sound_EffectVolumesAndSoundtrackFades()
     {
         string first = Start("--sound");
@@ -395,7 +395,7 @@ public class JobsTests : Game
         Assert.Single(Roots("Soundtrack"));
     }
 
-    [Fact] // Job 17: level scene shows its name 1 s in for 2 s; Pause and Continue; a GameController without its parts loads Base
+    [Fact] // level scene shows its name 1 s in for 2 s; Pause and Continue; a GameController without its parts loads Base
     public void Level_NameShownPauseContinueFallbackToBase()
     {
         Start("--scene", "0");
@@ -414,7 +414,7 @@ public class JobsTests : Game
         Assert.Contains("scene: Base", Run("wait 0.02"));
     }
 
-    [Fact] // Job 18: the water plane is a 17 × 17 grid whose heights move with Perlin noise
+    [Fact] // the water plane is a 17 × 17 grid whose heights move with Perlin noise
     public void Water_GridHeightsMoveWithTime()
     {
         Base();
@@ -426,7 +426,7 @@ public class JobsTests : Game
         Assert.NotEqual(before, Run("wait 1", "where Water"));
     }
 
-    [Fact] // Job 19: without a gyroscope the tilt follows the pointer's floor point; on a handheld it turns by the gyro rates
+    [Fact] // without a gyroscope the tilt follows the pointer's floor point; on a handheld it turns by the gyro rates
     public void Tilt_FollowsPointerOrGyro()
     {
         Base();
@@ -440,7 +440,7 @@ public class JobsTests : Game
         Assert.Equal(Mathf.Rad2Deg, Roots("Tilt")[0].transform.eulerAngles.y, 1);
     }
 
-    [Fact] // Job 20: on a handheld ShowKeyboard opens the touch keyboard and the typed text lands in the field
+    [Fact] // on a handheld ShowKeyboard opens the touch keyboard and the typed text lands in the field
     public void Keyboard_TypedTextLandsInField()
     {
         Base("--handheld");
@@ -448,7 +448,7 @@ public class JobsTests : Game
         Assert.Contains("Canvas/Main Menu/Name: [Alice]", Show());
     }
 
-    [Fact] // Job 21: Redirect opens the url after 0.5 s
+    [Fact] // Redirect opens the url after 0.5 s
     public void Link_OpensUrlAfterHalfSecond()
     {
         Base();
@@ -456,7 +456,7 @@ public class JobsTests : Game
         Assert.Contains("open: https://example.com", Run("wait 0.2"));
     }
 
-    [Fact] // Job 22: one-shot scene dressing at load
+    [Fact] // one-shot scene dressing at load
     public void SceneDressing_OneShotScriptsAtLoad()
     {
         int[] boats = new[] { 1, 2, 3, 4 }.Select(seed =>

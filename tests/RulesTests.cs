@@ -232,7 +232,7 @@ public class RulesTests : Game
         Assert.Contains("Canvas/Main Menu/Quit: Quit", Show());
     }
 
-    [Fact] // Issue 7: a lower score leaves the saved best alone, a higher one replaces it
+    [Fact] // a lower score leaves the saved best alone, a higher one replaces it
     public void BestScore_KeptWhenLowerScoreComes()
     {
         PlayerPrefs.SetInt("score", 1000);
