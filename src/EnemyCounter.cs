@@ -8,7 +8,7 @@ public class EnemyCounter : MonoBehaviour
 
     public List<int> indexHasMostEnemy;
 
-    [HeaderAttribute("COUNT ENEMIES")]
+    [Header("COUNT ENEMIES")]
     public int[] enemyCounter;
     private int lastChoosenIndex;
 

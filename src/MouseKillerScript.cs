@@ -91,7 +91,7 @@ public class MouseKillerScript : MonoBehaviour
         // Picking up a power-up cancels the pending reset, so a new one restarts its timer.
         if (arrowType != ArrowType.normal)
         {
-            if ((resetArrowTypeCoroutine != null))
+            if (resetArrowTypeCoroutine != null)
             {
                 StopCoroutine(resetArrowTypeCoroutine);
             }

@@ -21,9 +21,9 @@ public class SpawnerScript : MonoBehaviour
     private int randSpawnerNumber;
     private List<EnemyHealthScript> enemyList;
 
-    [HeaderAttribute("Special Enemies")]
+    [Header("Special Enemies")]
     public GameObject[] specialEnemies;
-    [RangeAttribute(1,1000)]
+    [Range(1,1000)]
     public int[] deathCount;
     public bool[] fromSky;
     private int[] specialEnemiesSizePerWave;
